@@ -866,7 +866,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Once the frames are shown, the crown and its animator are turned on; the crown animation is
-    /// held off until then.
+    /// held off until then. placeCrown then starts the tally once the crown stands at crown2.
     /// </summary>
     void CongratulationTextEffect()
     {
@@ -875,6 +875,7 @@ public class GameManager : MonoBehaviour
             CancelInvoke("CongratulationTextEffect");
             crown.gameObject.SetActive(true);
             crown.transform.parent.GetComponent<Animator>().enabled = true;
+            InvokeRepeating("placeCrown", 0, 0.1f);
         }
         else
         {
@@ -890,7 +891,7 @@ public class GameManager : MonoBehaviour
         {
             if (this.crown.transform.position.x > (crown2.transform.position.x - num))
             {
-                if (this.crown.transform.position.x < (crown2.transform.position.y + num))
+                if (this.crown.transform.position.y < (crown2.transform.position.y + num))
                 {
                     if (this.crown.transform.position.y > (crown2.transform.position.y - num))
                     {

@@ -1,0 +1,6 @@
+public enum GizmoShape
+{
+    Cube,
+    Sphere,
+    None
+}

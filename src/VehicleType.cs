@@ -1,0 +1,6 @@
+public enum VehicleType
+{
+    Car = 0,
+    Bike = 1,
+    Bicycle = 2
+}
