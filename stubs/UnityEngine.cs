@@ -246,7 +246,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+        internal static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         static Quaternion Axis(float degrees, float ax, float ay, float az)
         {
@@ -286,7 +286,7 @@ namespace UnityEngine
         static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         static Vector3 Normalized(Vector3 v) => new Vector3(v.x / v.magnitude, v.y / v.magnitude, v.z / v.magnitude);
 
-        public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+        internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -305,9 +305,9 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
+        readonly float r, g, b, a;
 
-        public Color(float r, float g, float b)
+        Color(float r, float g, float b)
         {
             this.r = r;
             this.g = g;
