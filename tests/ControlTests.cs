@@ -85,7 +85,8 @@ public class ControlTests : GameTest
         Play(0, 3);
         Run("call GameManager btnEvents OKObjective", "call GameManager btnEvents Unlike");
         Assert.Equal("TimeUpPanel", Panel);
-        Run("enter CheckPoint1", "enter CheckPoint2", "enter CheckPoint3", "enter CheckPoint4", "call GameManager btnEvents RateUs", "call GameManager btnEvents MoreApps");
+        Finish();
+        Run("call GameManager btnEvents RateUs", "call GameManager btnEvents MoreApps");
         Assert.Equal("CompletePanel", Panel);
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.drivinggame", Out);
         Assert.Contains("ConsoliAds more apps page opened", Out);

@@ -43,6 +43,8 @@ public abstract class GameTest
         Run("play " + vehicle + " " + level, "wait 0.1");
     }
 
+    protected static void Finish() => Run("enter CheckPoint1", "enter CheckPoint2", "enter CheckPoint3", "enter CheckPoint4");
+
     protected static GameObject Object(string name) => Engine.objects.First(o => o.name == name);
     protected static string TextOf(string name) => Object(name).GetComponent<Text>().text;
     protected static GameManager Manager => Object("GameManager").GetComponent<GameManager>();

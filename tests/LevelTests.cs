@@ -6,8 +6,6 @@ public class LevelTests : GameTest
 {
     static bool[] CheckPointsActive => Enumerable.Range(1, 4).Select(i => Object("CheckPoint" + i).activeSelf).ToArray();
 
-    static void Finish() => Run("enter CheckPoint1", "enter CheckPoint2", "enter CheckPoint3", "enter CheckPoint4");
-
     static string[] Result(string panel) =>
         new[] { "CheckPoints", "CheckPointCash", "Bonus", "Total", "Time" }.Select(n => TextOf(panel + n)).ToArray();
 
