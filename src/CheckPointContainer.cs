@@ -65,12 +65,12 @@ public class CheckPointContainer : MonoBehaviour
         if (currentCheckPoint > 0)
         {
             transform.root.GetComponent<GameManager>().getPlayer(ModeSelection.vehicleType).transform.position = transform.GetChild(currentCheckPoint - 1).position;
-            transform.root.GetComponent<GameManager>().getPlayer(ModeSelection.vehicleType).transform.rotation = Quaternion.Euler(new Vector3(transform.GetChild(currentCheckPoint - 1).localRotation.x, transform.GetChild(currentCheckPoint - 1).localRotation.y + 90, transform.GetChild(currentCheckPoint - 1).localRotation.z));
+            transform.root.GetComponent<GameManager>().getPlayer(ModeSelection.vehicleType).transform.rotation = Quaternion.Euler(new Vector3(transform.GetChild(currentCheckPoint - 1).localEulerAngles.x, transform.GetChild(currentCheckPoint - 1).localEulerAngles.y + 90, transform.GetChild(currentCheckPoint - 1).localEulerAngles.z));
         }
         else
         {
             transform.root.GetComponent<GameManager>().getPlayer(ModeSelection.vehicleType).transform.position = transform.GetChild(0).position;
-            transform.root.GetComponent<GameManager>().getPlayer(ModeSelection.vehicleType).transform.rotation = Quaternion.Euler(new Vector3(transform.GetChild(0).localRotation.x, transform.GetChild(0).localRotation.y + 90, transform.GetChild(0).localRotation.z));
+            transform.root.GetComponent<GameManager>().getPlayer(ModeSelection.vehicleType).transform.rotation = Quaternion.Euler(new Vector3(transform.GetChild(0).localEulerAngles.x, transform.GetChild(0).localEulerAngles.y + 90, transform.GetChild(0).localEulerAngles.z));
         }
     }
 }

@@ -958,9 +958,9 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// The completed-ad event is static and fires for any rewarded video. The isRewarded flag is
     /// cleared just before each show, so each video grants once. A levelTimer at or below zero
-    /// means this is the time-up revive, which grants 120 more seconds. Otherwise it is the crash
-    /// revive: the player is reset to the checkpoint and the clock restarts, because LevelFail
-    /// stopped it.
+    /// means this is the time-up revive, which grants 120 more seconds and adds them to the level
+    /// length, so the elapsed time stays right. Otherwise it is the crash revive: the player is
+    /// reset to the checkpoint and the clock restarts, because LevelFail stopped it.
     /// </summary>
     void giveReward()
     {
@@ -969,6 +969,7 @@ public class GameManager : MonoBehaviour
             if (levelTimer <= 0)
             {
                 levelTimer = 120;
+                totalLevelTimer[LevelSelection.level_num] += 120;
                 activatingPanels(0);
                 InvokeRepeating("CheckTimer", 0, 1);
 

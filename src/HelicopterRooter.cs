@@ -16,6 +16,6 @@ public class HelicopterRooter : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.Rotate(new Vector3(transform.rotation.x, Time.deltaTime * speed, transform.rotation.z));
+        transform.Rotate(new Vector3(0, Time.deltaTime * speed, 0));
     }
 }

@@ -90,6 +90,6 @@ public class UserConsent : MonoBehaviour
         ConsoliAds.Instance.initialize(false);
         gameObject.SetActive(false);
         PlayerPrefs.SetInt("NoAdsAllow", 1);
-        PlayerPrefs.SetInt("UserConsent", 0);
+        PlayerPrefs.SetInt("UserConsent", 1);
     }
 }

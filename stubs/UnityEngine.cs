@@ -135,6 +135,20 @@ namespace UnityEngine
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
+        // The angles that Quaternion.Euler turns back into localRotation, each in 0-360.
+        public Vector3 localEulerAngles
+        {
+            get
+            {
+                Quaternion q = localRotation;
+                double x = Math.Asin(Math.Clamp(-2 * (q.y * q.z - q.w * q.x), -1, 1));
+                double y = Math.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y));
+                double z = Math.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
+                Func<double, float> degrees = radians => (float)((radians * 180 / Math.PI + 360) % 360);
+                return new Vector3(degrees(x), degrees(y), degrees(z));
+            }
+        }
+
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
         public override string ToString() => ((position.magnitude == 0 ? "" : "at " + position) + (rotation.w == 1 ? "" : " rotation " + rotation) +

@@ -18,23 +18,23 @@ public class ConsentTests : GameTest
     }
 
     [Fact]
-    public void NoStartsTheAdsWithoutConsentAndTheScreenShowsAgainNextTime()
+    public void NoStartsTheAdsWithoutConsentAndIsKeptForTheNextStart()
     {
         Run("call UserConsent No", "wait 5");
         Assert.Equal("Menu", Scene);
         Assert.Contains("ConsoliAds initialized, user consent False", Out);
         Program.Start();
-        Assert.True(Object("UserConsent").activeSelf);
+        Assert.False(Object("UserConsent").activeSelf);
+        Assert.Equal(2, Out.Split("ConsoliAds initialized, user consent False").Length - 1);
     }
 
     [Fact]
     public void AReturningPlayerSkipsTheScreenWithTheSavedChoice()
     {
         PlayerPrefs.SetInt("UserConsent", 1);
-        PlayerPrefs.SetInt("NoAdsAllow", 1);
         Program.Start();
         Assert.False(Object("UserConsent").activeSelf);
-        Assert.Contains("ConsoliAds initialized, user consent False", Out);
+        Assert.Contains("ConsoliAds initialized, user consent True", Out);
         Run("wait 5");
         Assert.Equal("Menu", Scene);
     }

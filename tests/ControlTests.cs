@@ -148,10 +148,12 @@ public class ControlTests : GameTest
     {
         Play(0, 0, consent: false);
         Transform rotor = Object("Rotor").transform;
-        rotor.localRotation = Quaternion.identity;
+        rotor.localRotation = Quaternion.Euler(new Vector3(20, 0, 0));
         Run("wait 0.1");
-        Quaternion expected = Quaternion.Euler(new Vector3(0, 72, 0));
+        Quaternion expected = Quaternion.Euler(new Vector3(20, 0, 0)) * Quaternion.Euler(new Vector3(0, 72, 0));
+        Assert.Equal(expected.x, rotor.localRotation.x, 4);
         Assert.Equal(expected.y, rotor.localRotation.y, 4);
+        Assert.Equal(expected.z, rotor.localRotation.z, 4);
         Assert.Equal(expected.w, rotor.localRotation.w, 4);
     }
 

@@ -155,12 +155,13 @@ public class ReviveTests : GameTest
     public void AWatchedReviveVideoPutsTheVehicleAtItsCheckpointAndRestartsTheClock()
     {
         Play(0, 3);
-        Run("call GameManager btnEvents OKObjective", "enter CheckPoint1", "wait 5", "enter Hazard3",
+        Run("call GameManager btnEvents OKObjective", "enter CheckPoint1", "enter CheckPoint2", "wait 5", "enter Hazard3",
             "call GameManager btnEvents RewardVideoShowRevive", "wait 2");
         Assert.Equal(("CrashRevivePanel", "01:54"), (Panel, TextOf("Timer")));
         Run("watch", "wait 2");
         Assert.Equal("PlayPanel", Panel);
-        Assert.Equal(Object("CheckPoint1").transform.position, Object("Car").transform.position);
+        Assert.Equal(Object("CheckPoint2").transform.position, Object("Car").transform.position);
+        Assert.Equal(Quaternion.Euler(new Vector3(0, 15 + 90, 0)).y, Object("Car").transform.rotation.y, 4);
         Assert.Equal("01:51", TextOf("Timer"));
     }
 
@@ -173,6 +174,9 @@ public class ReviveTests : GameTest
         Run("call GameManager btnEvents RewardVideoShowTimeUp", "watch", "wait 0.02");
         Assert.Equal("PlayPanel", Panel);
         Assert.Equal("01:59", TextOf("Timer"));
+        Run("wait 10");
+        Finish();
+        Assert.Equal(101f, PlayerPrefs.GetFloat("00Timer"));
     }
 
     [Fact]
