@@ -25,7 +25,7 @@ public class ConsentTests : GameTest
         Assert.Contains("ConsoliAds initialized, user consent False", Out);
         Program.Start();
         Assert.False(Object("UserConsent").activeSelf);
-        Assert.Equal(2, Out.Split("ConsoliAds initialized, user consent False").Length - 1);
+        Assert.Equal(2, Count("ConsoliAds initialized, user consent False"));
     }
 
     [Fact]
@@ -49,8 +49,6 @@ public class ConsentTests : GameTest
 
 public class AdTests : GameTest
 {
-    int Count(string line) => Out.Split(line).Length - 1;
-
     [Fact]
     public void PauseShowsTheBannerPlayHidesItAndResultPanelsShowAnInterstitial()
     {

@@ -23,6 +23,7 @@ public abstract class GameTest
     }
 
     protected string Out => output.ToString();
+    protected int Count(string line) => Out.Split(line).Length - 1;
 
     protected static void Run(params string[] commands)
     {
