@@ -90,7 +90,7 @@ public class GameManager : MonoBehaviour
     int tempCongo;
     int tempBeter;
 
-    float num = 2;
+    float crownTolerance = 2;
 
     public void getBikeControl(BikeControl val)
     {
@@ -887,13 +887,13 @@ public class GameManager : MonoBehaviour
     void placeCrown()
     {
         Debug.Log(crown.transform.position.y + " " + crown2.transform.position.y);
-        if (this.crown.transform.position.x < (crown2.transform.position.x + num))
+        if (this.crown.transform.position.x < (crown2.transform.position.x + crownTolerance))
         {
-            if (this.crown.transform.position.x > (crown2.transform.position.x - num))
+            if (this.crown.transform.position.x > (crown2.transform.position.x - crownTolerance))
             {
-                if (this.crown.transform.position.y < (crown2.transform.position.y + num))
+                if (this.crown.transform.position.y < (crown2.transform.position.y + crownTolerance))
                 {
-                    if (this.crown.transform.position.y > (crown2.transform.position.y - num))
+                    if (this.crown.transform.position.y > (crown2.transform.position.y - crownTolerance))
                     {
                         this.CancelInvoke("placeCrown");
                         InvokeRepeating("checkPointCalculation", 0, 0.1f);
