@@ -644,20 +644,17 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Uses the raw values 0-2 where other methods use VehicleType, so the two must agree.
-    /// </summary>
     void setObjectives(int vehicleType, int levelNumber)
     {
-        if (vehicleType == 0)
+        if (vehicleType == (int)VehicleType.Car)
         {
             this.objectiveText.text = carObjectives[levelNumber];
         }
-        else if (vehicleType == 1)
+        else if (vehicleType == (int)VehicleType.Bike)
         {
             this.objectiveText.text = bikeObjectives[levelNumber];
         }
-        else if (vehicleType == 2)
+        else if (vehicleType == (int)VehicleType.Bicycle)
         {
             this.objectiveText.text = bicycleObjectives[levelNumber];
         }
@@ -673,15 +670,15 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public GameObject getPlayer(int val)
     {
-        if (val == 0)
+        if (val == (int)VehicleType.Car)
         {
             return vc.gameObject;
         }
-        else if (val == 1)
+        else if (val == (int)VehicleType.Bike)
         {
             return bike_control.gameObject;
         }
-        else if (val == 2)
+        else if (val == (int)VehicleType.Bicycle)
         {
             return b_rig.gameObject;
         }
