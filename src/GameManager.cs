@@ -907,7 +907,7 @@ public class GameManager : MonoBehaviour
     public void revivePlayer()
     {
         // The first child must carry a CheckPointContainer.
-        base.transform.GetChild(0).GetComponent<CheckPointContainer>().ResetPlayer();
+        transform.GetChild(0).GetComponent<CheckPointContainer>().ResetPlayer();
         activatingPanels(0);
     }
 
