@@ -224,7 +224,7 @@ public class GameManager : MonoBehaviour
         // Opens panel 10 first; the timer only starts when "OKObjective" is pressed.
         activatingPanels(10);
 
-        selectingSteergInput(PlayerPrefs.GetInt("SteeringInputValue"));
+        selectingSteeringInput(PlayerPrefs.GetInt("SteeringInputValue"));
 
         levelOverCollider.SetActive(true);
 
@@ -514,19 +514,19 @@ public class GameManager : MonoBehaviour
         {
             setSteeringWheel(ModeSelection.vehicleType);
             PlayerPrefs.SetInt("SteeringInputValue", 0);
-            selectingSteergInput(PlayerPrefs.GetInt("SteeringInputValue"));
+            selectingSteeringInput(PlayerPrefs.GetInt("SteeringInputValue"));
 
         }
         else if (name == "Buttons")
         {
             PlayerPrefs.SetInt("SteeringInputValue", 1);
-            selectingSteergInput(PlayerPrefs.GetInt("SteeringInputValue"));
+            selectingSteeringInput(PlayerPrefs.GetInt("SteeringInputValue"));
 
         }
         else if (name == "Tilt")
         {
             PlayerPrefs.SetInt("SteeringInputValue", 2);
-            selectingSteergInput(PlayerPrefs.GetInt("SteeringInputValue"));
+            selectingSteeringInput(PlayerPrefs.GetInt("SteeringInputValue"));
         }
         else if (name == "MoreApps")
         {
@@ -619,7 +619,7 @@ public class GameManager : MonoBehaviour
     /// Only changes button sprites. Values outside 0-2 change nothing, and each sprite and button
     /// array needs three entries.
     /// </summary>
-    void selectingSteergInput(int val)
+    void selectingSteeringInput(int val)
     {
         if (val == 0)
         {
