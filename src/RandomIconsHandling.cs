@@ -55,7 +55,6 @@ public class RandomIconsHandling : MonoBehaviour
     }
     public void UpdateIcons()
     {
-        int index;
         for (int i = 0; i < icon_positions.Length; i++)
         {
             // Reset to -1 so DuplicationCheck never matches picks left over from the last round.
@@ -69,8 +68,7 @@ public class RandomIconsHandling : MonoBehaviour
             // icon_info needs at least as many entries as there are child buttons, so every
             // position can find an unused index.
             link_index[i] = DuplicationCheck(i);
-            index = link_index[i];
-            icon_positions[i].sprite = icon_info[index].icon;
+            icon_positions[i].sprite = icon_info[link_index[i]].icon;
             anim[i].Play();
         }
         // Each round schedules the next one, so icons change every 5 seconds until StopUpdateIcon.
