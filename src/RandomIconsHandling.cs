@@ -78,21 +78,21 @@ public class RandomIconsHandling : MonoBehaviour
     public int DuplicationCheck( int index)
     {
         bool requested = true;
-        int value_Referer = 0;
+        int random_index = 0;
         if (index == 0)
         {
             // Position 0 has no earlier picks to clash with, so any index is accepted.
-            value_Referer = Random.Range(0, icons_count);
+            random_index = Random.Range(0, icons_count);
         }
         while (requested && (index > 0))
         {
-            value_Referer = Random.Range(0, icons_count);
+            random_index = Random.Range(0, icons_count);
             int i = index - 1;
             // A match sets i to -1 and the decrement then makes it -2, which forces a new draw. i
             // reaches -1 only when no earlier position matched.
             for (; i >= 0; i--)
             {
-                if (value_Referer == link_index[i])
+                if (random_index == link_index[i])
                 {
                     //Request a number again.
                     i = -1;
@@ -103,7 +103,7 @@ public class RandomIconsHandling : MonoBehaviour
                 requested = false;
             }
         }
-        return value_Referer;
+        return random_index;
     }
     public void GameLinks(int index)
     {
