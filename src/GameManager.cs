@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour
     public GameObject crown2;
 
     int tempCongo;
-    int tempBeter;
+    int tempBetter;
 
     float crownTolerance = 2;
 
@@ -843,11 +843,11 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Steps through the blnt sprites every 0.2 s, then uses one extra tick to start the checkpoint
-    /// tally. tempBeter is never reset, so it runs once per scene load.
+    /// tally. tempBetter is never reset, so it runs once per scene load.
     /// </summary>
     void BetterLuck()
     {
-        if (tempBeter > (blnt.Length - 1))
+        if (tempBetter > (blnt.Length - 1))
         {
             CancelInvoke("BetterLuck");
             InvokeRepeating("checkPointCalculation", 0, 0.1f);
@@ -855,9 +855,9 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            blntTimeUp.sprite = blnt[tempBeter];
-            blntLevelFail.sprite = blnt[tempBeter];
-            tempBeter++;
+            blntTimeUp.sprite = blnt[tempBetter];
+            blntLevelFail.sprite = blnt[tempBetter];
+            tempBetter++;
         }
     }
 
